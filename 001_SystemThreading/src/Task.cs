@@ -1,0 +1,18 @@
+using System;
+
+namespace System.Threading
+{
+    /// <summary>
+    /// Declared in System.Threading; stores the token delegate without invoking it, so nothing runs
+    /// here.
+    /// </summary>
+    class Task
+    {
+        Func<Microsoft.Identity.Client.AuthenticationResult> p;
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public Task(Func<Microsoft.Identity.Client.AuthenticationResult> p)
+        {
+            this.p = p;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using SysMessagingItems;
+using SysWriterCommon;
+using log4net;
+using vCardWriter;
+
+namespace TORTEZA.VcardWriter
+{
+    class MessageClass
+    {
+        /// <summary>
+        /// One static logger, created at type initialization, shared by every caller.
+        /// </summary>
+        internal static ILog m_ObjLogger = LogManager.GetLogger("");
+    }
+}

@@ -1,0 +1,415 @@
+namespace Mail.AttachmentPresentation
+{
+	using global::System;
+	using global::System.Collections;
+	using global::System.Drawing;
+	using global::System.Runtime.CompilerServices;
+	using global::System.Runtime.InteropServices;
+	using global::System.Threading;
+	using global::System.Windows.Forms;
+
+	internal class AttachmentPresenter
+	{
+		public delegate byte[] AttachmentDataRequestHandler(object SelectedAttachmentID);
+
+		private string m_ClassName;
+
+		public static SelriVel.UI.MailPreview.MailControl.PreviewAttachment PreviewAttachmentSetting;
+
+		public static SelriVel.UI.MailPreview.MailControl.AttachmentUITheme UiTheme;
+
+		private AttachmentPresenter.AttachmentDataRequestHandler m_AttachmentDataRequested;
+
+		public event AttachmentPresenter.AttachmentDataRequestHandler AttachmentDataRequested
+        {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			add
+			{
+				// Lock-free subscribe: retry until no other thread has swapped the delegate
+				// between read and write.
+				AttachmentPresenter.AttachmentDataRequestHandler handler = m_AttachmentDataRequested;
+				AttachmentPresenter.AttachmentDataRequestHandler previous;
+				do
+				{
+					previous = handler;
+					AttachmentPresenter.AttachmentDataRequestHandler combined = (AttachmentPresenter.AttachmentDataRequestHandler)(object)Delegate.Combine(previous, value);
+					handler = Interlocked.CompareExchange<AttachmentPresenter.AttachmentDataRequestHandler>(ref m_AttachmentDataRequested, combined, previous);
+				}
+				while (handler != previous);
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			remove
+			{
+				AttachmentPresenter.AttachmentDataRequestHandler handler = m_AttachmentDataRequested;
+				AttachmentPresenter.AttachmentDataRequestHandler previous;
+				do
+				{
+					previous = handler;
+					AttachmentPresenter.AttachmentDataRequestHandler combined = (AttachmentPresenter.AttachmentDataRequestHandler)(object)Delegate.Remove(previous, value);
+					handler = Interlocked.CompareExchange<AttachmentPresenter.AttachmentDataRequestHandler>(ref m_AttachmentDataRequested, combined, previous);
+				}
+				while (handler != previous);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal void AddAttachments(ArrayList attachments, ref ToolStrip toolStrip)
+		{
+			TORTEZA.SysMessagingItems.Attachment attachment = null;
+			try
+			{
+				// An empty list returns early; a null list also returns, via the check inside the
+				// inner try.
+				if (attachments != null && attachments.Count <= 0)
+				{
+					return;
+				}
+				try
+				{
+					if (attachments == null)
+					{
+						return;
+					}
+					for (int num = 0; num < attachments.Count; num++)
+					{
+						try
+						{
+							if (attachments[num] == null)
+							{
+								continue;
+							}
+							string strFilename = null;
+							attachment = (TORTEZA.SysMessagingItems.Attachment)attachments[num];
+							if (!string.IsNullOrEmpty(attachment.FileName))
+							{
+								// TrimEnd with one default char strips trailing NUL characters
+								// left over from fixed-length name fields.
+								attachment.FileName = attachment.FileName.TrimEnd(new char[1]);
+							}
+							else
+							{
+								attachment.FileName = "Untitled";
+							}
+							if (attachment.IsEmbeded)
+							{
+								string text = attachment.FileName;
+								text = ReplaceInvalidFileNameChars(text);
+								// Only the text before the last dot is kept, so "notes.v2.msg"
+								// becomes "notes.v2" before the derived extension is appended.
+								if (text.Contains("."))
+								{
+									text = text.Substring(0, text.LastIndexOf('.'));
+								}
+								else
+								{
+									text = attachment.FileName;
+									text = ReplaceInvalidFileNameChars(text);
+								}
+								if (string.IsNullOrEmpty(attachment.Extension))
+								{
+									try
+									{
+										string text2 = ((object)attachment.EmbeddedMessage).GetType().ToString().ToLower();
+										if (!string.IsNullOrEmpty(text2))
+										{
+											if (text2.Equals("torteza.sysmessagingitems.contactitem"))
+											{
+												attachment.Extension = ".Vcf";
+											}
+											else if (text2.Equals("torteza.sysmessagingitems.appointmentitem"))
+											{
+												attachment.Extension = ".ics";
+											}
+											else
+											{
+												// For any other embedded type the extension is the
+												// lowered type name from its last dot, e.g.
+												// "torteza.sysmessagingitems.mailitem" gives
+												// ".mailitem".
+												attachment.Extension = text2.Substring(text2.LastIndexOf("."), text2.Length - text2.LastIndexOf("."));
+											}
+											// On this path the label shows the raw FileName, not
+											// the cleaned base name built above.
+											strFilename = attachment.FileName;
+										}
+									}
+									catch (Exception)
+									{
+										// Reached when EmbeddedMessage is null or the type lookup
+										// fails; the name is then the cleaned base name plus
+										// ".eml", while Extension stays empty.
+										strFilename = text + ".eml";
+									}
+								}
+								else
+								{
+									strFilename = text + attachment.Extension;
+								}
+							}
+							else
+							{
+								strFilename = attachment.FileName;
+								strFilename = ReplaceInvalidFileNameChars(strFilename);
+							}
+							AddAttachmentItemWithExtension(strFilename, attachment.Attachment_ID, false, Color.Empty, ref toolStrip, attachment.Extension);
+							attachment = null;
+						}
+						catch (Exception ex)
+						{
+							// A failure on one attachment is logged and the loop goes on, so one
+							// bad entry never hides the rest.
+							Logging.ErrorLog.Instance.LogError(m_ClassName, "AddAttachments", ex);
+						}
+					}
+				}
+				catch (Exception ex2)
+				{
+					Logging.ErrorLog.Instance.LogError(m_ClassName, "AddAttachments", ex2);
+				}
+			}
+			finally
+			{
+				attachments = null;
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private string ReplaceInvalidFileNameChars(string Str)
+		{
+			string result = Str;
+			char[] invalidFileNameChars = System.IO.Path.GetInvalidFileNameChars();
+			for (int i = 0; i < invalidFileNameChars.Length; i++)
+			{
+				char oldChar = invalidFileNameChars[i];
+				result = result.Replace(oldChar, '_');
+			}
+			// Names are capped at 250 characters after replacement so later path building stays
+			// under the usual Windows length limit.
+			if (result.Length > 250)
+			{
+				result = result.Substring(0, 250);
+			}
+			return result;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void AddAttachmentItem(string fileName, object attachmentId, bool useBackColor, Color backColor, ref ToolStrip toolStrip)
+		{
+			try
+			{
+				if (fileName.EndsWith("\0"))
+				{
+					fileName = fileName.TrimEnd(new char[1]);
+				}
+				// Labels are built only for the Default theme; any other theme adds nothing.
+				if (UiTheme == SelriVel.UI.MailPreview.MailControl.AttachmentUITheme.Default)
+				{
+					ToolStripLabel toolStripLabel = new ToolStripLabel();
+					if (useBackColor)
+					{
+						toolStripLabel.BackColor = backColor;
+					}
+					else
+					{
+						toolStripLabel.BackColor = toolStrip.BackColor;
+					}
+					toolStripLabel.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
+					// The icon is looked up from the display name itself, whereas
+					// AddAttachmentItemWithExtension uses the separate extension argument.
+					toolStripLabel.Image = GetFileIcon(fileName, System.IO.Path.GetDirectoryName(global::System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\Icons\\").ToBitmap();
+					toolStripLabel.TextImageRelation = TextImageRelation.ImageBeforeText;
+					toolStripLabel.Text = fileName;
+					toolStripLabel.AutoSize = true;
+					// The Tag carries the attachment id that the preview double-click passes back
+					// for the data request.
+					toolStripLabel.Tag = attachmentId;
+					toolStripLabel.DoubleClickEnabled = true;
+					toolStripLabel.Dock = DockStyle.Fill;
+					toolStrip.Items.Add(toolStripLabel);
+					// The double-click handler is wired only when preview is enabled, so with
+					// preview off the label only shows the name.
+					if (PreviewAttachmentSetting == SelriVel.UI.MailPreview.MailControl.PreviewAttachment.Enable)
+					{
+						toolStripLabel.DoubleClick += Attachment_DoubleClick;
+					}
+					toolStripLabel = null;
+				}
+			}
+			catch (Exception ex)
+			{
+				Logging.ErrorLog.Instance.LogError(m_ClassName, "AddAttachment", ex);
+			}
+			finally
+			{
+				attachmentId = null;
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void AddAttachmentItemWithExtension(string fileName, object attachmentId, bool useBackColor, Color backColor, ref ToolStrip toolStrip, string extension)
+		{
+			try
+			{
+				if (fileName.EndsWith("\0"))
+				{
+					fileName = fileName.TrimEnd(new char[1]);
+				}
+				if (UiTheme == SelriVel.UI.MailPreview.MailControl.AttachmentUITheme.Default)
+				{
+					ToolStripLabel toolStripLabel = new ToolStripLabel();
+					if (useBackColor)
+					{
+						toolStripLabel.BackColor = backColor;
+					}
+					else
+					{
+						toolStripLabel.BackColor = toolStrip.BackColor;
+					}
+					toolStripLabel.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
+					toolStripLabel.Image = GetFileIcon(extension, System.IO.Path.GetDirectoryName(global::System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\Icons\\").ToBitmap();
+					toolStripLabel.TextImageRelation = TextImageRelation.ImageBeforeText;
+					toolStripLabel.Text = fileName;
+					toolStripLabel.AutoSize = true;
+					toolStripLabel.Tag = attachmentId;
+					toolStripLabel.DoubleClickEnabled = true;
+					toolStripLabel.Dock = DockStyle.Fill;
+					toolStrip.Items.Add(toolStripLabel);
+					if (PreviewAttachmentSetting == SelriVel.UI.MailPreview.MailControl.PreviewAttachment.Enable)
+					{
+						toolStripLabel.DoubleClick += Attachment_DoubleClick;
+					}
+					toolStripLabel = null;
+				}
+			}
+			catch (Exception ex)
+			{
+				Logging.ErrorLog.Instance.LogError(m_ClassName, "AddAttachment", ex);
+			}
+			finally
+			{
+				attachmentId = null;
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void Attachment_DoubleClick(object sender, EventArgs e)
+		{
+			string text = "Attachment_DoubleClick";
+			SelriVel.UI.MailPreview.MailControl mailControl = null;
+			try
+			{
+				string mTempStoragePath = SysPreviewControls.Classes.SysPreviewControlsHelper.m_TempStoragePath;
+				if (!System.IO.Directory.Exists(mTempStoragePath))
+				{
+					System.IO.Directory.CreateDirectory(mTempStoragePath);
+				}
+				// The preview folder is a static shared by all MailControl instances, so it is set
+				// before the control is created.
+				SelriVel.UI.MailPreview.MailControl.m_strPreViewFolderPath = mTempStoragePath;
+				mailControl = new SelriVel.UI.MailPreview.MailControl();
+				// Removing before adding keeps a single subscription even if this runs more than
+				// once on the same control.
+				mailControl.EventGetSelectedAttachmentData -= InvokeAttachmentDataRequest;
+				mailControl.EventGetSelectedAttachmentData += InvokeAttachmentDataRequest;
+				mailControl.AttachmentPreview_Click(sender, e);
+			}
+			catch (Exception ex)
+			{
+				Logging.ErrorLog.Instance.LogError(m_ClassName, text, ex);
+			}
+			finally
+			{
+				mailControl = null;
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal byte[] InvokeAttachmentDataRequest(object selectedAttachmentId)
+		{
+			string memberName = "mailControlObj_EventGetSelectedAttachmentData";
+			byte[] result = null;
+			try
+			{
+				// With no subscriber the result is null; a handler exception is logged and also
+				// gives null.
+				if (m_AttachmentDataRequested != null)
+				{
+					// With several subscribers only the last handler's byte array is returned.
+					result = m_AttachmentDataRequested(selectedAttachmentId);
+				}
+			}
+			catch (Exception ex)
+			{
+				Logging.ErrorLog.Instance.LogError(m_ClassName, memberName, ex);
+			}
+			return result;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private System.Drawing.Icon GetFileIcon(string fileName, string iconFolderPath)
+		{
+			SelriVel.UI.MailPreview.Helper.SHFILEINFO psfi = default(SelriVel.UI.MailPreview.Helper.SHFILEINFO);
+			string text = null;
+			SelriVel.UI.MailPreview.SHGFI shgfi;
+			string text2 = iconFolderPath;
+			System.IO.DirectoryInfo directoryInfo = new System.IO.DirectoryInfo(text2);
+			if (!directoryInfo.Exists)
+			{
+				directoryInfo.Create();
+			}
+			// A zero-byte placeholder file is created once; per-extension copies of it let the
+			// shell pick the icon registered for that extension without the real attachment
+			// existing on disk.
+			System.IO.FileInfo fileInfo = new System.IO.FileInfo(text2 + "Archiving.C");
+			if (!fileInfo.Exists)
+			{
+				System.IO.FileStream fileStream = fileInfo.Create();
+				fileStream.Close();
+			}
+			shgfi = SelriVel.UI.MailPreview.SHGFI.Icon | SelriVel.UI.MailPreview.SHGFI.SmallIcon;
+			try
+			{
+				string text3 = fileName;
+				if (!string.IsNullOrEmpty(text3) && text3.Contains("."))
+				{
+					// The extension runs from the last dot to the end, e.g. "report.final.pdf"
+					// gives ".pdf"; a name with no dot falls back to "." so one placeholder named
+					// "Archiving." serves every extensionless attachment.
+					text = fileName.Substring(fileName.LastIndexOf('.'));
+				}
+				else
+				{
+					text = ".";
+				}
+				// Each extension's placeholder is copied only once and then reused on later calls,
+				// so the icon folder gains one file per distinct extension seen.
+				if (!System.IO.File.Exists(text2 + "Archiving" + text))
+				{
+					System.IO.File.Copy(text2 + "Archiving.C", text2 + "Archiving" + text);
+				}
+				// The return value is ignored; if the call or the copy fails, psfi keeps its
+				// default and hIcon stays zero, which the next step turns into an icon or null.
+				System.IntPtr intPtr = SelriVel.UI.MailPreview.Helper.SHGetFileInfo(text2 + "Archiving" + text, 0, out psfi, (uint)Marshal.SizeOf((object)psfi), shgfi);
+			}
+			catch (Exception)
+			{
+			}
+			try
+			{
+				// A null result here makes the caller's ToBitmap throw, which that caller's catch
+				// logs, and the label is never added.
+				return System.Drawing.Icon.FromHandle(psfi.hIcon);
+			}
+			catch (Exception)
+			{
+				return null;
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public AttachmentPresenter()
+		{
+			m_ClassName = "AttachmentPresenter";
+		}
+	}
+}

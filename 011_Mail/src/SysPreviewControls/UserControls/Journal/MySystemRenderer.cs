@@ -1,0 +1,25 @@
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+
+namespace SysPreviewControls.UserControls.Journal
+{
+    /// <summary>
+    /// Renderer for journal toolbars; only the border step differs from the system renderer.
+    /// </summary>
+    public class MySystemRenderer : ToolStripSystemRenderer
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public MySystemRenderer()
+        {
+        }
+
+        /// <summary>
+        /// Empty override skips the base border drawing, so toolbars keep the system look without
+        /// an outline.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected override void OnRenderToolStripBorder(ToolStripRenderEventArgs e)
+        {
+        }
+    }
+}
