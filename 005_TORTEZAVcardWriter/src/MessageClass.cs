@@ -1,7 +1,4 @@
-using SysMessagingItems;
-using SysWriterCommon;
 using log4net;
-using vCardWriter;
 
 namespace TORTEZA.VcardWriter
 {
