@@ -6,26 +6,10 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using ExportModule.Classes;
-using GalneVan.Tools.ControlBuilder;
-using GalneVan.Classes.ExceptionClasses;
 using static ExportModule.Classes.Commons;
 using ExportModule.UserControls;
-using TORTEZA.ADExchangeManager;
-using TORTEZA.Writer.SysWriterCommon;
 using SYSLocalLibrary;
-using SysMessagingItems.ExchLogicalLayer;
-using TORTEZA.Core.Constants;
-using GalneVan.Tools.PrinoVextrip;
-using GalneVan.Classes;
-using GalneVan.Classes.CustomExceptionHandler;
 using msTask = System.Threading.Tasks;
-using ExportModule.Forms;
-using ExportModule.Classes.Exchange;
-using Logger;
-using ExportModule.Interface;
-using ExportModule.Presenter.VCard;
-using ADExchangeManager;
-using MailExaminerCommonLibrary;
 
 namespace ExportModule.UserControls
 {
