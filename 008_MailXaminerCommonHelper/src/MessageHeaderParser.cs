@@ -321,10 +321,6 @@ namespace MailXaminerCommonHelper
                 foreach (string current in lines)
                 {
                     string line = current.ToLower().Trim();
-                    // These two are reset per line, so after the loop they only hold a value if
-                    // the last line carried that field.
-                    p_sMessage_ID = string.Empty;
-                    p_sReturn_Path = string.Empty;
 
                     if (line.Contains("Message-ID".ToLower()))
                         p_sMessage_ID = GetDataofField(line, "Message-ID");
@@ -411,6 +407,32 @@ namespace MailXaminerCommonHelper
                     if (line.Contains("DKIM-Signature".ToLower()))
                         p_sDKIM_Signature = GetDataofField(line, "DKIM-Signature");
                 }
+
+                p_objHeaderDetails.To = p_sTo;
+                p_objHeaderDetails.ReturnPath = p_sReturn_Path;
+                p_objHeaderDetails.MessageID = p_sMessage_ID;
+                p_objHeaderDetails.DestinationIp = p_sDestination_Ip;
+                p_objHeaderDetails.XMailer = p_sX_Mailer;
+                p_objHeaderDetails.ThreadIndex = p_sThread_Index;
+                p_objHeaderDetails.ContentLanguage = p_sContent_Language;
+                p_objHeaderDetails.From = p_sFrom;
+                p_objHeaderDetails.Subject = p_sSubject;
+                p_objHeaderDetails.ReceivedSPF = p_sReceived_SPF;
+                p_objHeaderDetails.AuthenticationResults = p_sAuthentication_Results;
+                p_objHeaderDetails.DeliveredTo = p_sDelivered_To;
+                p_objHeaderDetails.Date = p_sTime;
+                p_objHeaderDetails.Cc = p_sCc;
+                p_objHeaderDetails.Bcc = p_sBcc;
+                p_objHeaderDetails.MIMEVersion = p_sMIME_Version;
+                p_objHeaderDetails.ContentType = p_sContent_Type;
+                p_objHeaderDetails.ContentLength = p_sContent_Length;
+                p_objHeaderDetails.ContentTransferEncoding = p_sContent_Transfer_Encoding;
+                p_objHeaderDetails.Sent = p_sSent;
+                p_objHeaderDetails.PostedBy = p_sPosted_By;
+                p_objHeaderDetails.XApparentlyTo = p_sX_Apparently_To;
+                p_objHeaderDetails.XYMailISG = p_sX_YMailISG;
+                p_objHeaderDetails.XOriginatingIP = p_sX_Originating_IP;
+                p_objHeaderDetails.DKIMSignature = p_sDKIM_Signature;
             }
             catch (Exception ex)
             {
