@@ -44,7 +44,7 @@ namespace Example
 
             try
             {
-                AuthConfig config = new AuthConfig().SetClientID("example-client").SetScopes(new List<string> { "User.Read" }).SetUserEmailAddress(address).Build();
+                AuthConfig config = new AuthConfig().SetClientID("example-client").SetScopes(new List<string> { "User.Read" }).SetUserEmailAddress(address, true).Build();
                 Console.WriteLine("Sign-in domain: " + config.DomainName);
             }
             catch (ArgumentNullException ex)

@@ -24,6 +24,7 @@ namespace Security.Tests
             Assert.Equal("10.0.0.3", hops[1].DestinationIP);
             Assert.Equal("TUE, 04 JUN 2013 10:15:32 +0000", hops[1].Time);
             Assert.Null(new Methods().GetIP(""));
+            Assert.Empty(new MessageHeaderParser().GetIP("Received: by mailhost", out string domain));
         }
 
         [Fact]
@@ -37,6 +38,7 @@ namespace Security.Tests
             Assert.Equal(": quarterly figures", details.Subject);
             Assert.Equal("tue, 04 jun 2013 10:15:29 +0000", details.Date);
             Assert.Equal(": examplemailer 1.0", details.XMailer);
+            Assert.Equal("mail.example.org", details.DestinationIp);
             Assert.Equal(string.Empty, details.Cc);
         }
 

@@ -55,11 +55,11 @@ namespace MailXaminerCommonHelper
              "X-Originating-IP:",
              "Content-Transfer-Encoding:",
              "DKIM-Signature:"};
-           
+            m_objLogFile = new Logger.ExceptionLogger(CLASS_NAME);
         }
         /// <summary>
-        /// The logger is required in practice: every catch block calls it, and the parameterless
-        /// constructor leaves it null.
+        /// Every catch block logs through the given logger; the parameterless constructor makes
+        /// one of its own.
         /// </summary>
         public MessageHeaderParser(Logger.ExceptionLogger logger)
         {
@@ -217,10 +217,9 @@ namespace MailXaminerCommonHelper
                                 {
                                     matchIp = GetDestinaionDomain(line);
                                     // Only the first match is kept, so the domain comes from the
-                                    // topmost "from" header; Replace("by","") also strips "by"
-                                    // inside the domain text.
+                                    // topmost "from" header; the leading "by" is cut off.
                                     if (matchIp.Count > 0 && string.IsNullOrEmpty(DestinationDomainName))
-                                        DestinationDomainName = matchIp[0].Value.Replace("by", "");
+                                        DestinationDomainName = matchIp[0].Value.Substring(2).Trim();
                                 }
 
                                 //get Timestamp
@@ -341,9 +340,9 @@ namespace MailXaminerCommonHelper
                     if (line.Contains("Content-Language".ToLower()))
                         p_sContent_Language = GetDataofField(line, "Content-Language");
 
-                    // Plain substring test, so "to" also matches inside "return-path",
-                    // "delivered-to" and the like; later lines overwrite earlier values.
-                    if (line.Contains("To".ToLower()))
+                    // Only a line that starts with the field name and its colon counts, so
+                    // "delivered-to" or a subject holding "to" leaves the field alone.
+                    if (line.StartsWith("To:".ToLower()))
                         p_sTo = GetDataofField(line, "To");
 
                     if (line.Contains("From".ToLower()))
@@ -371,10 +370,10 @@ namespace MailXaminerCommonHelper
                         }
                     }
 
-                    if (line.Contains("Cc".ToLower()))
+                    if (line.StartsWith("Cc:".ToLower()))
                         p_sCc = GetDataofField(line, "Cc");
 
-                    if (line.Contains("Bcc".ToLower()))
+                    if (line.StartsWith("Bcc:".ToLower()))
                         p_sBcc = GetDataofField(line, "Bcc");
 
                     if (line.Contains("MIME-Version".ToLower()))
@@ -610,9 +609,8 @@ namespace MailXaminerCommonHelper
             MatchCollection matchIp = null;
             try
             {
-                // Matches "by" and a single-label domain like "by example.com"; multi-label hosts
-                // only match their last two labels if preceded by "by ".
-                Regex reg = new Regex(@"\b[bB]{1}[yY]{1}\s[A-Za-z]+\.[A-Za-z]{2,6}\b");
+                // Matches "by" and the whole host name after it, e.g. "by mx1.mail.example.org".
+                Regex reg = new Regex(@"\b[bB]{1}[yY]{1}\s(?:[A-Za-z0-9\-]+\.)+[A-Za-z]{2,}\b");
                 matchIp = reg.Matches(data);
             }
             catch (Exception ex)
@@ -670,22 +668,22 @@ namespace MailXaminerCommonHelper
                 withindex = f_Line.IndexOf("with");
                 ipAddress = f_Line.Substring(0, withindex - 1);
 
-                if (ipAddress.ToLower().Contains("received: by".ToLower()))
-                    ipAddress = ipAddress.ToLower().Replace("received: by".ToLower(), "");
-                else if (ipAddress.ToLower().Contains("received: from".ToLower()))
-                    ipAddress = ipAddress.ToLower().Replace("received: from".ToLower(), "");
-                else if (ipAddress.ToLower().Contains("x-received: by".ToLower()))
+                if (ipAddress.ToLower().Contains("x-received: by".ToLower()))
                     ipAddress = ipAddress.ToLower().Replace("x-received: by".ToLower(), "");
                 else if (ipAddress.ToLower().Contains("x-received: from".ToLower()))
                     ipAddress = ipAddress.ToLower().Replace("x-received: from".ToLower(), "");
+                else if (ipAddress.ToLower().Contains("received: by".ToLower()))
+                    ipAddress = ipAddress.ToLower().Replace("received: by".ToLower(), "");
+                else if (ipAddress.ToLower().Contains("received: from".ToLower()))
+                    ipAddress = ipAddress.ToLower().Replace("received: from".ToLower(), "");
                 else if (ipAddress.ToLower().Contains("x-received=from".ToLower()))
                     ipAddress = ipAddress.ToLower().Replace("x-received=from".ToLower(), "");
                 else if (ipAddress.ToLower().Contains("received=from".ToLower()))
                     ipAddress = ipAddress.ToLower().Replace("received=from".ToLower(), "");
-                else if (ipAddress.ToLower().Contains("received=by".ToLower()))
-                    ipAddress = ipAddress.ToLower().Replace("received=by".ToLower(), "");
                 else if (ipAddress.ToLower().Contains("x-received=by".ToLower()))
                     ipAddress = ipAddress.ToLower().Replace("x-received=by".ToLower(), "");
+                else if (ipAddress.ToLower().Contains("received=by".ToLower()))
+                    ipAddress = ipAddress.ToLower().Replace("received=by".ToLower(), "");
                 ipAddress = ipAddress.Trim();
 
                 #endregion

@@ -47,9 +47,12 @@ namespace PrinoVex.Cloud.Authenticator
 			}
 			// With no '@', LastIndexOf gives -1, so the whole address becomes the domain name.
 			string domainName = UserEmailAddress.Substring(UserEmailAddress.LastIndexOf('@') + 1);
-			// The domain is always overwritten from the address, whatever extractDomainName says,
-			// and this throws if the address ends with '@'.
-			SetDomainName(domainName);
+			// The domain is taken from the address only when extractDomainName asks for it, and
+			// this throws if the address then ends with '@'.
+			if (extractDomainName)
+			{
+				SetDomainName(domainName);
+			}
 			this.UserEmailAddress = UserEmailAddress;
 			return this;
 		}
