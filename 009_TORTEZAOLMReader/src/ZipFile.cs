@@ -217,12 +217,9 @@ namespace TORTEZA.OLMReader
                     // "9:00 AM to 10:00 AM".
                     sTime = p_objAppointmentItem.Start.ToShortTimeString() + " to " + p_objAppointmentItem.End.ToShortTimeString();
                     objRecurrenceObject = p_objAppointmentItem.RecurrenceObject;
-                    // This reads the start date before the null check below, so a null recurrence
-                    // object throws here and the catch only logs it, leaving RecurrenceString
-                    // unset.
-                    StartDate = objRecurrenceObject.RecurrenceStartDate;
                     if (objRecurrenceObject != null)
                     {
+                        StartDate = objRecurrenceObject.RecurrenceStartDate;
                         // The pattern is matched by the lowercased name of its value. A pattern
                         // other than daily, weekly, monthly or yearly leaves the string null, and
                         // that null is still assigned at the end.

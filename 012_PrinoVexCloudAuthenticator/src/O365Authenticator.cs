@@ -43,19 +43,25 @@ namespace PrinoVex.Cloud.Authenticator
 
 		public bool IsAdminUser()
 		{
-			// Each call adds the handler again, so it accumulates across calls.
+			// Removing before adding keeps one handler, however many calls and instances there are.
+			AppDomain.CurrentDomain.AssemblyResolve -= CurrentDomain_AssemblyResolve;
 			AppDomain.CurrentDomain.AssemblyResolve += CurrentDomain_AssemblyResolve;
 			GraphServiceClient graphClient = GetGraphServiceClient(AuthToken);
 			var userMemberOfRequest = graphClient.Me.MemberOf.Request();
-			// Only the first page of memberships is read.
-			if (Task.Run(() => userMemberOfRequest.GetAsync()).Result.Where(delegate (DirectoryObject membership)
+			// Every page of memberships is read until an admin role is found.
+			while (userMemberOfRequest != null)
 			{
-				return membership is DirectoryRole;
-			}).Cast<DirectoryRole>()
-				.ToList()
-				.FirstOrDefault((DirectoryRole role) => (role.ODataType.Equals("#microsoft.graph.directoryRole") && role.DisplayName.ToUpper().Equals("COMPANY ADMINISTRATOR")) || role.DisplayName.ToUpper().Equals("GLOBAL ADMINISTRATOR")) != null)
-			{
-				return true;
+				var userMemberOfPage = Task.Run(() => userMemberOfRequest.GetAsync()).Result;
+				if (userMemberOfPage.Where(delegate (DirectoryObject membership)
+				{
+					return membership is DirectoryRole;
+				}).Cast<DirectoryRole>()
+					.ToList()
+					.FirstOrDefault((DirectoryRole role) => (role.ODataType.Equals("#microsoft.graph.directoryRole") && role.DisplayName.ToUpper().Equals("COMPANY ADMINISTRATOR")) || role.DisplayName.ToUpper().Equals("GLOBAL ADMINISTRATOR")) != null)
+				{
+					return true;
+				}
+				userMemberOfRequest = userMemberOfPage.NextPageRequest;
 			}
 			return false;
 		}
@@ -71,7 +77,7 @@ namespace PrinoVex.Cloud.Authenticator
 			}), null);
 		}
 
-		private Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
+		private static Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
 		{
 			// Satellite resource lookups return null so the runtime falls back to neutral
 			// resources.

@@ -216,7 +216,8 @@ namespace Mail.AttachmentPresentation
 					toolStripLabel.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
 					// The icon is looked up from the display name itself, whereas
 					// AddAttachmentItemWithExtension uses the separate extension argument.
-					toolStripLabel.Image = GetFileIcon(fileName, System.IO.Path.GetDirectoryName(global::System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\Icons\\").ToBitmap();
+					using (System.Drawing.Icon icon = GetFileIcon(fileName, System.IO.Path.GetDirectoryName(global::System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\Icons\\"))
+						toolStripLabel.Image = icon?.ToBitmap();
 					toolStripLabel.TextImageRelation = TextImageRelation.ImageBeforeText;
 					toolStripLabel.Text = fileName;
 					toolStripLabel.AutoSize = true;
@@ -266,7 +267,8 @@ namespace Mail.AttachmentPresentation
 						toolStripLabel.BackColor = toolStrip.BackColor;
 					}
 					toolStripLabel.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
-					toolStripLabel.Image = GetFileIcon(extension, System.IO.Path.GetDirectoryName(global::System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\Icons\\").ToBitmap();
+					using (System.Drawing.Icon icon = GetFileIcon(extension, System.IO.Path.GetDirectoryName(global::System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\Icons\\"))
+						toolStripLabel.Image = icon?.ToBitmap();
 					toolStripLabel.TextImageRelation = TextImageRelation.ImageBeforeText;
 					toolStripLabel.Text = fileName;
 					toolStripLabel.AutoSize = true;
@@ -388,23 +390,29 @@ namespace Mail.AttachmentPresentation
 					System.IO.File.Copy(text2 + "Archiving.C", text2 + "Archiving" + text);
 				}
 				// The return value is ignored; if the call or the copy fails, psfi keeps its
-				// default and hIcon stays zero, which the next step turns into an icon or null.
+				// default and hIcon stays zero, which the next step turns into null.
 				System.IntPtr intPtr = SelriVel.UI.MailPreview.Helper.SHGetFileInfo(text2 + "Archiving" + text, 0, out psfi, (uint)Marshal.SizeOf((object)psfi), shgfi);
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				Logging.ErrorLog.Instance.LogError(m_ClassName, "GetFileIcon", ex);
 			}
 			try
 			{
-				// A null result here makes the caller's ToBitmap throw, which that caller's catch
-				// logs, and the label is never added.
-				return System.Drawing.Icon.FromHandle(psfi.hIcon);
+				// A null result leaves the caller's label without an image. The shell's handle is
+				// copied into an icon that owns its own and then destroyed.
+				System.Drawing.Icon icon = (System.Drawing.Icon)System.Drawing.Icon.FromHandle(psfi.hIcon).Clone();
+				DestroyIcon(psfi.hIcon);
+				return icon;
 			}
 			catch (Exception)
 			{
 				return null;
 			}
 		}
+
+		[DllImport("user32.dll")]
+		private static extern bool DestroyIcon(System.IntPtr hIcon);
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public AttachmentPresenter()
