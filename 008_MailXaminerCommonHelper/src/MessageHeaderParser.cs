@@ -340,12 +340,12 @@ namespace MailXaminerCommonHelper
                     if (line.Contains("Content-Language".ToLower()))
                         p_sContent_Language = GetDataofField(line, "Content-Language");
 
-                    // Only a line that starts with the field name and its colon counts, so
-                    // "delivered-to" or a subject holding "to" leaves the field alone.
+                    // For To, From, Cc and Bcc only a line that starts with the name and its colon
+                    // counts, so "delivered-to", "received: from" or a subject holding "to" does not.
                     if (line.StartsWith("To:".ToLower()))
                         p_sTo = GetDataofField(line, "To");
 
-                    if (line.Contains("From".ToLower()))
+                    if (line.StartsWith("From:".ToLower()))
                         p_sFrom = GetDataofField(line, "From");
 
                     if (line.Contains("Subject".ToLower()))
