@@ -217,7 +217,9 @@ namespace Mail.AttachmentPresentation
 					// The icon is looked up from the display name itself, whereas
 					// AddAttachmentItemWithExtension uses the separate extension argument.
 					using (System.Drawing.Icon icon = GetFileIcon(fileName, System.IO.Path.GetDirectoryName(global::System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\Icons\\"))
+					{
 						toolStripLabel.Image = icon?.ToBitmap();
+					}
 					toolStripLabel.TextImageRelation = TextImageRelation.ImageBeforeText;
 					toolStripLabel.Text = fileName;
 					toolStripLabel.AutoSize = true;
@@ -268,7 +270,9 @@ namespace Mail.AttachmentPresentation
 					}
 					toolStripLabel.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
 					using (System.Drawing.Icon icon = GetFileIcon(extension, System.IO.Path.GetDirectoryName(global::System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\Icons\\"))
+					{
 						toolStripLabel.Image = icon?.ToBitmap();
+					}
 					toolStripLabel.TextImageRelation = TextImageRelation.ImageBeforeText;
 					toolStripLabel.Text = fileName;
 					toolStripLabel.AutoSize = true;
