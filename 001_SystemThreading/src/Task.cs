@@ -9,7 +9,6 @@ namespace System.Threading
     class Task
     {
         Func<Microsoft.Identity.Client.AuthenticationResult> p;
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Task(Func<Microsoft.Identity.Client.AuthenticationResult> p)
         {
             this.p = p;

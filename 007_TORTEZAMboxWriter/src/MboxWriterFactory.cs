@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using TORTEZA.Writer;
 using TORTEZA.Writer.SysWriterCommon;
 
@@ -7,7 +6,7 @@ namespace TORTEZA.MboxWriter {
 	 /// Factory that hands the export system a writer producing mailbox-format files.
 	 /// </summary>
 	 public class MboxWriterFactory : IWriterFactory {
-		  [MethodImpl(MethodImplOptions.NoInlining)] public override IWriter CreateInstance (CreateWriterParams p_objCreateParam) {
+		  public override IWriter CreateInstance (CreateWriterParams p_objCreateParam) {
 				// Each call returns a new writer built from the given settings.
 				return new MboxWriterExecution (p_objCreateParam);
 		  }

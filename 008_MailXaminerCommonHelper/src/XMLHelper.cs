@@ -3,7 +3,6 @@ namespace MailXaminerCommonHelper
     #region NameSpaces
     using TORTEZA.MailExaminerCommon;
     using System;
-    using System.Runtime.CompilerServices;
     using System.Xml.Linq;
     #endregion
 
@@ -28,7 +27,6 @@ namespace MailXaminerCommonHelper
         /// <summary>
         /// Initializes a new instance of the <see cref="XMLHelper"/> class.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public XMLHelper()
         {
             m_objLogFile = new Logger.ExceptionLogger("MailXaminerSettings");
@@ -38,7 +36,6 @@ namespace MailXaminerCommonHelper
         /// Reads the configurable settings file.
         /// </summary>
         /// <param name="p_XMLFilePath">The P_ XML file path.</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public XDocument ReadXMLFile(string p_XMLFilePath)
         {
             string StrMethodName = "ReadConfigurableSettingsFile";

@@ -5,7 +5,6 @@ namespace TORTEZA.OLMReader
     using System.Collections.Generic;
     using System.IO;
     using System.Runtime;
-    using System.Runtime.CompilerServices;
     using Logger;
     using TORTEZA.MailExaminerCommon;
 
@@ -23,7 +22,6 @@ namespace TORTEZA.OLMReader
         /// <param name="p_objAppointment">holds a reference to the appointment object</param>
         /// <param name="p_objmode">holds the GetMessages mode</param>
         /// <param name="p_objGetParams">Holds the getParams object</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void CreateCalendarOnDemand(ZipFileObjectEntry p_objZipEntry, TORTEZA.SysMessagingItems.AppointmentID p_objAppointmentId, ref TORTEZA.SysMessagingItems.AppointmentItem p_objAppointment, Mode p_objmode, GetParams p_objGetParams)
         {
             string METHOD_NAME = "CreateCalendarOnDemand";
@@ -82,7 +80,6 @@ namespace TORTEZA.OLMReader
        /// <param name="p_objFolderID">Holds the folder id object</param>
        /// <param name="p_objIDList">Holds the unique id to position list</param>
        /// <param name="p_strFolderPath">Holds the folder path</param>
-       [MethodImpl(MethodImplOptions.NoInlining)]
         private void readCalendarProperties(FileStream zipFile, string xmlData, TORTEZA.SysMessagingItems.FolderID p_objFolderID,ref Hashtable p_objIDList, string p_strFolderPath)
         {
             string METHOD_NAME = "readCalendarProperties";
@@ -193,7 +190,6 @@ namespace TORTEZA.OLMReader
         /// Sets the recurring string for a recurring appointment
         /// </summary>
         /// <param name="p_objAppointmentItem">appointment to set the recurrence string on</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void SetRecurrenceString(ref TORTEZA.SysMessagingItems.AppointmentItem p_objAppointmentItem)
         {
             // The method name logged here is the caller's name, so errors from this method are
@@ -378,7 +374,6 @@ namespace TORTEZA.OLMReader
         /// </summary>
         /// <param name="p_weekDays">reference type to the mapped week days</param>
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void MapWeekDays(ref string p_weekDays)
         {
             const string METHOD_NAME = "MapWeekDays";
@@ -431,7 +426,6 @@ namespace TORTEZA.OLMReader
         /// <param name="p_strFolderPath">Holds the folder path</param>
         /// <param name="p_oZipEntry">Holds the zip entry object</param>
         /// <param name="p_objGetParams">holds the GetParams object</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ReadCalendarPropertiesOnDemand(string xmlData, TORTEZA.SysMessagingItems.AppointmentID p_objID, ref TORTEZA.SysMessagingItems.AppointmentItem p_objAppointment, Mode p_objMode, string p_strFolderPath,ZipFileObjectEntry p_oZipEntry,GetParams p_objGetParams)
         {
             const string METHOD_NAME = "ReadCalendarPropertiesOnDemand";

@@ -3,7 +3,6 @@ namespace Mail.AttachmentPresentation
 	using global::System;
 	using global::System.Collections;
 	using global::System.Drawing;
-	using global::System.Runtime.CompilerServices;
 	using global::System.Runtime.InteropServices;
 	using global::System.Threading;
 	using global::System.Windows.Forms;
@@ -22,7 +21,6 @@ namespace Mail.AttachmentPresentation
 
 		public event AttachmentPresenter.AttachmentDataRequestHandler AttachmentDataRequested
         {
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			add
 			{
 				// Lock-free subscribe: retry until no other thread has swapped the delegate
@@ -37,7 +35,6 @@ namespace Mail.AttachmentPresentation
 				}
 				while (handler != previous);
 			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			remove
 			{
 				AttachmentPresenter.AttachmentDataRequestHandler handler = m_AttachmentDataRequested;
@@ -52,7 +49,6 @@ namespace Mail.AttachmentPresentation
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void AddAttachments(ArrayList attachments, ref ToolStrip toolStrip)
 		{
 			TORTEZA.SysMessagingItems.Attachment attachment = null;
@@ -173,7 +169,6 @@ namespace Mail.AttachmentPresentation
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private string ReplaceInvalidFileNameChars(string Str)
 		{
 			string result = Str;
@@ -192,7 +187,6 @@ namespace Mail.AttachmentPresentation
 			return result;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void AddAttachmentItem(string fileName, object attachmentId, bool useBackColor, Color backColor, ref ToolStrip toolStrip)
 		{
 			try
@@ -248,7 +242,6 @@ namespace Mail.AttachmentPresentation
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void AddAttachmentItemWithExtension(string fileName, object attachmentId, bool useBackColor, Color backColor, ref ToolStrip toolStrip, string extension)
 		{
 			try
@@ -297,7 +290,6 @@ namespace Mail.AttachmentPresentation
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void Attachment_DoubleClick(object sender, EventArgs e)
 		{
 			string text = "Attachment_DoubleClick";
@@ -329,7 +321,6 @@ namespace Mail.AttachmentPresentation
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal byte[] InvokeAttachmentDataRequest(object selectedAttachmentId)
 		{
 			string memberName = "mailControlObj_EventGetSelectedAttachmentData";
@@ -351,7 +342,6 @@ namespace Mail.AttachmentPresentation
 			return result;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private System.Drawing.Icon GetFileIcon(string fileName, string iconFolderPath)
 		{
 			SelriVel.UI.MailPreview.Helper.SHFILEINFO psfi = default(SelriVel.UI.MailPreview.Helper.SHFILEINFO);
@@ -418,7 +408,6 @@ namespace Mail.AttachmentPresentation
 		[DllImport("user32.dll")]
 		private static extern bool DestroyIcon(System.IntPtr hIcon);
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public AttachmentPresenter()
 		{
 			m_ClassName = "AttachmentPresenter";

@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 namespace SysPreviewControls.UserControls.Journal
@@ -8,7 +7,6 @@ namespace SysPreviewControls.UserControls.Journal
     /// </summary>
     public class MySystemRenderer : ToolStripSystemRenderer
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public MySystemRenderer()
         {
         }
@@ -17,7 +15,6 @@ namespace SysPreviewControls.UserControls.Journal
         /// Empty override skips the base border drawing, so toolbars keep the system look without
         /// an outline.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnRenderToolStripBorder(ToolStripRenderEventArgs e)
         {
         }
