@@ -30,7 +30,7 @@ namespace Mail.AttachmentPresentation
 				do
 				{
 					previous = handler;
-					AttachmentPresenter.AttachmentDataRequestHandler combined = (AttachmentPresenter.AttachmentDataRequestHandler)(object)Delegate.Combine(previous, value);
+					AttachmentPresenter.AttachmentDataRequestHandler combined = (AttachmentPresenter.AttachmentDataRequestHandler)Delegate.Combine(previous, value);
 					handler = Interlocked.CompareExchange<AttachmentPresenter.AttachmentDataRequestHandler>(ref m_AttachmentDataRequested, combined, previous);
 				}
 				while (handler != previous);
@@ -42,7 +42,7 @@ namespace Mail.AttachmentPresentation
 				do
 				{
 					previous = handler;
-					AttachmentPresenter.AttachmentDataRequestHandler combined = (AttachmentPresenter.AttachmentDataRequestHandler)(object)Delegate.Remove(previous, value);
+					AttachmentPresenter.AttachmentDataRequestHandler combined = (AttachmentPresenter.AttachmentDataRequestHandler)Delegate.Remove(previous, value);
 					handler = Interlocked.CompareExchange<AttachmentPresenter.AttachmentDataRequestHandler>(ref m_AttachmentDataRequested, combined, previous);
 				}
 				while (handler != previous);
@@ -66,21 +66,21 @@ namespace Mail.AttachmentPresentation
 					{
 						return;
 					}
-					for (int num = 0; num < attachments.Count; num++)
+					for (int index = 0; index < attachments.Count; index++)
 					{
 						try
 						{
-							if (attachments[num] == null)
+							if (attachments[index] == null)
 							{
 								continue;
 							}
 							string strFilename = null;
-							attachment = (TORTEZA.SysMessagingItems.Attachment)attachments[num];
+							attachment = (TORTEZA.SysMessagingItems.Attachment)attachments[index];
 							if (!string.IsNullOrEmpty(attachment.FileName))
 							{
-								// TrimEnd with one default char strips trailing NUL characters
-								// left over from fixed-length name fields.
-								attachment.FileName = attachment.FileName.TrimEnd(new char[1]);
+								// Strips trailing NUL characters left over from fixed-length name
+								// fields.
+								attachment.FileName = attachment.FileName.TrimEnd('\0');
 							}
 							else
 							{
@@ -88,31 +88,31 @@ namespace Mail.AttachmentPresentation
 							}
 							if (attachment.IsEmbeded)
 							{
-								string text = attachment.FileName;
-								text = ReplaceInvalidFileNameChars(text);
+								string baseName = attachment.FileName;
+								baseName = ReplaceInvalidFileNameChars(baseName);
 								// Only the text before the last dot is kept, so "notes.v2.msg"
 								// becomes "notes.v2" before the derived extension is appended.
-								if (text.Contains("."))
+								if (baseName.Contains("."))
 								{
-									text = text.Substring(0, text.LastIndexOf('.'));
+									baseName = baseName.Substring(0, baseName.LastIndexOf('.'));
 								}
 								else
 								{
-									text = attachment.FileName;
-									text = ReplaceInvalidFileNameChars(text);
+									baseName = attachment.FileName;
+									baseName = ReplaceInvalidFileNameChars(baseName);
 								}
 								if (string.IsNullOrEmpty(attachment.Extension))
 								{
 									try
 									{
-										string text2 = ((object)attachment.EmbeddedMessage).GetType().ToString().ToLower();
-										if (!string.IsNullOrEmpty(text2))
+										string typeName = attachment.EmbeddedMessage.GetType().ToString().ToLower();
+										if (!string.IsNullOrEmpty(typeName))
 										{
-											if (text2.Equals("torteza.sysmessagingitems.contactitem"))
+											if (typeName.Equals("torteza.sysmessagingitems.contactitem"))
 											{
 												attachment.Extension = ".Vcf";
 											}
-											else if (text2.Equals("torteza.sysmessagingitems.appointmentitem"))
+											else if (typeName.Equals("torteza.sysmessagingitems.appointmentitem"))
 											{
 												attachment.Extension = ".ics";
 											}
@@ -122,7 +122,7 @@ namespace Mail.AttachmentPresentation
 												// lowered type name from its last dot, e.g.
 												// "torteza.sysmessagingitems.mailitem" gives
 												// ".mailitem".
-												attachment.Extension = text2.Substring(text2.LastIndexOf("."), text2.Length - text2.LastIndexOf("."));
+												attachment.Extension = typeName.Substring(typeName.LastIndexOf("."), typeName.Length - typeName.LastIndexOf("."));
 											}
 											// On this path the label shows the raw FileName, not
 											// the cleaned base name built above.
@@ -134,12 +134,12 @@ namespace Mail.AttachmentPresentation
 										// Reached when EmbeddedMessage is null or the type lookup
 										// fails; the name is then the cleaned base name plus
 										// ".eml", while Extension stays empty.
-										strFilename = text + ".eml";
+										strFilename = baseName + ".eml";
 									}
 								}
 								else
 								{
-									strFilename = text + attachment.Extension;
+									strFilename = baseName + attachment.Extension;
 								}
 							}
 							else
@@ -193,7 +193,7 @@ namespace Mail.AttachmentPresentation
 			{
 				if (fileName.EndsWith("\0"))
 				{
-					fileName = fileName.TrimEnd(new char[1]);
+					fileName = fileName.TrimEnd('\0');
 				}
 				// Labels are built only for the Default theme; any other theme adds nothing.
 				if (UiTheme == SelriVel.UI.MailPreview.MailControl.AttachmentUITheme.Default)
@@ -248,7 +248,7 @@ namespace Mail.AttachmentPresentation
 			{
 				if (fileName.EndsWith("\0"))
 				{
-					fileName = fileName.TrimEnd(new char[1]);
+					fileName = fileName.TrimEnd('\0');
 				}
 				if (UiTheme == SelriVel.UI.MailPreview.MailControl.AttachmentUITheme.Default)
 				{
@@ -292,7 +292,7 @@ namespace Mail.AttachmentPresentation
 
 		private void Attachment_DoubleClick(object sender, EventArgs e)
 		{
-			string text = "Attachment_DoubleClick";
+			string memberName = "Attachment_DoubleClick";
 			SelriVel.UI.MailPreview.MailControl mailControl = null;
 			try
 			{
@@ -313,7 +313,7 @@ namespace Mail.AttachmentPresentation
 			}
 			catch (Exception ex)
 			{
-				Logging.ErrorLog.Instance.LogError(m_ClassName, text, ex);
+				Logging.ErrorLog.Instance.LogError(m_ClassName, memberName, ex);
 			}
 			finally
 			{
@@ -345,10 +345,9 @@ namespace Mail.AttachmentPresentation
 		private System.Drawing.Icon GetFileIcon(string fileName, string iconFolderPath)
 		{
 			SelriVel.UI.MailPreview.Helper.SHFILEINFO psfi = default(SelriVel.UI.MailPreview.Helper.SHFILEINFO);
-			string text = null;
+			string extension = null;
 			SelriVel.UI.MailPreview.SHGFI shgfi;
-			string text2 = iconFolderPath;
-			System.IO.DirectoryInfo directoryInfo = new System.IO.DirectoryInfo(text2);
+			System.IO.DirectoryInfo directoryInfo = new System.IO.DirectoryInfo(iconFolderPath);
 			if (!directoryInfo.Exists)
 			{
 				directoryInfo.Create();
@@ -356,7 +355,7 @@ namespace Mail.AttachmentPresentation
 			// A zero-byte placeholder file is created once; per-extension copies of it let the
 			// shell pick the icon registered for that extension without the real attachment
 			// existing on disk.
-			System.IO.FileInfo fileInfo = new System.IO.FileInfo(text2 + "Archiving.C");
+			System.IO.FileInfo fileInfo = new System.IO.FileInfo(iconFolderPath + "Archiving.C");
 			if (!fileInfo.Exists)
 			{
 				System.IO.FileStream fileStream = fileInfo.Create();
@@ -365,27 +364,26 @@ namespace Mail.AttachmentPresentation
 			shgfi = SelriVel.UI.MailPreview.SHGFI.Icon | SelriVel.UI.MailPreview.SHGFI.SmallIcon;
 			try
 			{
-				string text3 = fileName;
-				if (!string.IsNullOrEmpty(text3) && text3.Contains("."))
+				if (!string.IsNullOrEmpty(fileName) && fileName.Contains("."))
 				{
 					// The extension runs from the last dot to the end, e.g. "report.final.pdf"
 					// gives ".pdf"; a name with no dot falls back to "." so one placeholder named
 					// "Archiving." serves every extensionless attachment.
-					text = fileName.Substring(fileName.LastIndexOf('.'));
+					extension = fileName.Substring(fileName.LastIndexOf('.'));
 				}
 				else
 				{
-					text = ".";
+					extension = ".";
 				}
 				// Each extension's placeholder is copied only once and then reused on later calls,
 				// so the icon folder gains one file per distinct extension seen.
-				if (!System.IO.File.Exists(text2 + "Archiving" + text))
+				if (!System.IO.File.Exists(iconFolderPath + "Archiving" + extension))
 				{
-					System.IO.File.Copy(text2 + "Archiving.C", text2 + "Archiving" + text);
+					System.IO.File.Copy(iconFolderPath + "Archiving.C", iconFolderPath + "Archiving" + extension);
 				}
 				// The return value is ignored; if the call or the copy fails, psfi keeps its
 				// default and hIcon stays zero, which the next step turns into null.
-				System.IntPtr intPtr = SelriVel.UI.MailPreview.Helper.SHGetFileInfo(text2 + "Archiving" + text, 0, out psfi, (uint)Marshal.SizeOf((object)psfi), shgfi);
+				SelriVel.UI.MailPreview.Helper.SHGetFileInfo(iconFolderPath + "Archiving" + extension, 0, out psfi, (uint)Marshal.SizeOf(psfi), shgfi);
 			}
 			catch (Exception ex)
 			{
