@@ -9,7 +9,6 @@ using ExportModule.Classes;
 using static ExportModule.Classes.Commons;
 using ExportModule.UserControls;
 using SYSLocalLibrary;
-using msTask = System.Threading.Tasks;
 
 namespace ExportModule.UserControls
 {
@@ -31,7 +30,7 @@ namespace ExportModule.UserControls
         internal string rdbv2Text { set { rdbv2.Text = value; } }
         internal string rdbv3Text { set { rdbv3.Text = value; } }
         internal string groupBox1Text { set { groupBox1.Text = value; } }
-        internal string sysChkMergeVcardext { set { this.sysChkMergeVcard.Text = value; } }
+        internal string sysChkMergeVcardText { set { this.sysChkMergeVcard.Text = value; } }
         #region Constructor
         public VcardVersion()
         {
@@ -105,7 +104,7 @@ namespace ExportModule.UserControls
                 rdbv2Text = ClassObjects.ResourceStrManager.GetString("VCARDVERSION_RDBV2", Strings.AppLanguage);
                 rdbv3Text = ClassObjects.ResourceStrManager.GetString("VCARDVERSION_RDBV3", Strings.AppLanguage);
                 groupBox1Text = ClassObjects.ResourceStrManager.GetString("VCARDVERSION_GROUPBOX1", Strings.AppLanguage);
-                sysChkMergeVcardext = ClassObjects.ResourceStrManager.GetString("VCARDVERSION_SYSCHKMERGEVCARD", Strings.AppLanguage);
+                sysChkMergeVcardText = ClassObjects.ResourceStrManager.GetString("VCARDVERSION_SYSCHKMERGEVCARD", Strings.AppLanguage);
             }
             catch (Exception)
             {
