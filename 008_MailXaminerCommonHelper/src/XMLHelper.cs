@@ -39,7 +39,7 @@ namespace MailXaminerCommonHelper
         public XDocument ReadXMLFile(string p_XMLFilePath)
         {
             string StrMethodName = "ReadConfigurableSettingsFile";
-            XDocument READXMLF = null;
+            XDocument xmlDoc = null;
             try
             {
                 // A missing file is thrown into the catch below, so it is logged and the method
@@ -55,7 +55,7 @@ namespace MailXaminerCommonHelper
                 // XML throws from Parse and is logged.
                 if (!String.IsNullOrEmpty(decryptedfileData))
                 {
-                    READXMLF = XDocument.Parse(decryptedfileData);
+                    xmlDoc = XDocument.Parse(decryptedfileData);
                 }
             }
             catch (Exception et)
@@ -64,7 +64,7 @@ namespace MailXaminerCommonHelper
             }
             // Null means the file was missing, empty after decryption or unreadable; callers must
             // check before use.
-            return READXMLF;
+            return xmlDoc;
         }
 
     }
