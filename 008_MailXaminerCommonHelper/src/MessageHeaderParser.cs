@@ -128,7 +128,7 @@ namespace MailXaminerCommonHelper
                             if (matchIp.Count > 0)
                             {
                                 //When multiple IP's are there first one is Recieving Mail Domain IP
-                                p_sIp_Address = matchIp[0].Value.ToString();
+                                p_sIp_Address = matchIp[0].Value;
                             }
 
                             // With no dotted quad in the line, the host text before "with" is
@@ -190,7 +190,7 @@ namespace MailXaminerCommonHelper
                             
                            if (matchIp.Count > 0)
                            {
-                               p_sIp_Address = matchIp[0].Value.ToString();
+                               p_sIp_Address = matchIp[0].Value;
                             }
 
                            if (string.IsNullOrEmpty(p_sIp_Address))
@@ -586,39 +586,39 @@ namespace MailXaminerCommonHelper
         // To get the Time and Datetime pattern
         private MatchCollection GetTime(string data)
         {
-            MatchCollection matchIp = null;
+            MatchCollection matches = null;
             try
             {
                 // Needs two-digit day and hour and a four-digit zone offset; "4 Jun" or a named
                 // zone such as "GMT" will not match.
                 Regex reg = new Regex(@"\b[A-Za-z]{3}\,\s\d{2}\s[a-z,A-Z]{3}\s\d{4}\s\d{2}\:\d{2}\:\d{2}\b [\-\+]{1}\d{4}\b");
-                matchIp = reg.Matches(data);
+                matches = reg.Matches(data);
             }
             catch (Exception ex)
             {
 
                 m_objLogFile.LogError(CLASS_NAME, " GetTime ", ex);
             }
-            return matchIp;
+            return matches;
 
         }
 
         //pattern for by endingnumber.domain.com
         private MatchCollection GetDestinaionDomain(string data)
         {
-            MatchCollection matchIp = null;
+            MatchCollection matches = null;
             try
             {
                 // Matches "by" and the whole host name after it, e.g. "by mx1.mail.example.org".
                 Regex reg = new Regex(@"\b[bB]{1}[yY]{1}\s(?:[A-Za-z0-9\-]+\.)+[A-Za-z]{2,}\b");
-                matchIp = reg.Matches(data);
+                matches = reg.Matches(data);
             }
             catch (Exception ex)
             {
 
                 m_objLogFile.LogError(CLASS_NAME, " GetDestinaionDomain ", ex);
             }
-            return matchIp;
+            return matches;
         }
 
         // to search mail line strings for email tags
