@@ -8,10 +8,10 @@ namespace System.Threading
     /// </summary>
     class Task
     {
-        Func<Microsoft.Identity.Client.AuthenticationResult> p;
-        public Task(Func<Microsoft.Identity.Client.AuthenticationResult> p)
+        Func<Microsoft.Identity.Client.AuthenticationResult> acquireToken;
+        public Task(Func<Microsoft.Identity.Client.AuthenticationResult> acquireToken)
         {
-            this.p = p;
+            this.acquireToken = acquireToken;
         }
     }
 }
