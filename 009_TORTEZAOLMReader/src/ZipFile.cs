@@ -95,7 +95,6 @@ namespace TORTEZA.OLMReader
                 xmlParser.XmlResolver = null;
                 int iMessageCount;
                 string strFolderName;
-                int UniqueId;
                 try
                 {
                     // A load failure is only logged. The document stays empty, SelectNodes then
@@ -114,12 +113,8 @@ namespace TORTEZA.OLMReader
                 // This builds a display path of the form \\mailbox\folder\, for example
                 // \\Box\calendar\work\ for the path "calendar/work".
                 strFolderName = @"\\" + m_objMailbox.m_strMailboxName + @"\" + strFolderName + @"\";
-                UniqueId = 0;
                 foreach (System.Xml.XmlNode objNode in xmlNodeList)
                 {
-                    // UniqueId grows for every node, but nothing shown reads it. The position
-                    // stored in the id list comes from iMessageCount.
-                    UniqueId++;
                     try
                     {
                         if (this.m_bStopProcess)
@@ -160,8 +155,8 @@ namespace TORTEZA.OLMReader
                         // The callback fires only after the item is fully built and its id has
                         // been recorded. An exception earlier in the iteration skips the callback
                         // for that item only.
-                        if (ab != null)
-                            ab(objAppointmentItem);
+                        if (eventCalendarFound != null)
+                            eventCalendarFound(objAppointmentItem);
                     }
                     catch (Exception Exp)
                     {
@@ -316,9 +311,6 @@ namespace TORTEZA.OLMReader
                         else if (sType.ToLower().Equals("yearly"))
                         {
                             YearlyRecurrence = objRecurrenceObject.YearlyRecurrence;
-                            // Despite its name, this holds the yearly interval, and no yearly text
-                            // uses it.
-                            int iMonthInterval = YearlyRecurrence.Interval;
                             SysMessagingItems.RecSubType enumRecSubType = YearlyRecurrence.RecSubType;
 
                             if (YearlyRecurrence.NoEndDate)
@@ -440,7 +432,6 @@ namespace TORTEZA.OLMReader
                     return;
                 xmlParser = new System.Xml.XmlDocument();
                 xmlParser.XmlResolver = null;
-                int iMessageCount;
                 string strFolderName;
                 try
                 {
@@ -451,7 +442,6 @@ namespace TORTEZA.OLMReader
                     m_objLogFile.LogError(CLASS_NAME, METHOD_NAME + "[Read Xml]", Exp);
                 }
                 xmlNodeList = xmlParser.SelectNodes("appointments/appointment");
-                iMessageCount = 0;
                 strFolderName = p_strFolderPath;
                 if (strFolderName.Contains("/"))
                     strFolderName = strFolderName.Replace("/", @"\");
