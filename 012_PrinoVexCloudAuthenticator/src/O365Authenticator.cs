@@ -18,7 +18,7 @@ namespace PrinoVex.Cloud.Authenticator
 
 		public O365Authenticator(AuthConfig AuthConfig)
 		{
-			_authConfig = (AuthConfig ?? throw new ArgumentNullException("AuthConfig"));
+			_authConfig = AuthConfig ?? throw new ArgumentNullException("AuthConfig");
 		}
 
 		public string Authenticate()
@@ -90,9 +90,8 @@ namespace PrinoVex.Cloud.Authenticator
 			{
 				return assembly;
 			}
-			// ToLower applies only to ".dll", not to the assembly name.
-			string assemblyName = args.Name.Split(',')[0] + ".dll".ToLower();
-			string parentDirectory = Path.Combine(Directory.GetParent(Assembly.GetExecutingAssembly().Location.ToString()).ToString(), "SysCloudAuth");
+			string assemblyName = args.Name.Split(',')[0] + ".dll";
+			string parentDirectory = Path.Combine(Directory.GetParent(Assembly.GetExecutingAssembly().Location).ToString(), "SysCloudAuth");
 			string assemblyFullPath = Path.Combine(parentDirectory, assemblyName);
 			// Throws if the file is absent from the SysCloudAuth folder beside this assembly.
 			return Assembly.LoadFrom(assemblyFullPath);
