@@ -1,11 +1,11 @@
 namespace Mail.AttachmentPresentation
 {
-	using global::System;
-	using global::System.Collections;
-	using global::System.Drawing;
-	using global::System.Runtime.InteropServices;
-	using global::System.Threading;
-	using global::System.Windows.Forms;
+	using System;
+	using System.Collections;
+	using System.Drawing;
+	using System.Runtime.InteropServices;
+	using System.Threading;
+	using System.Windows.Forms;
 
 	internal class AttachmentPresenter
 	{
@@ -210,7 +210,7 @@ namespace Mail.AttachmentPresentation
 					toolStripLabel.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
 					// The icon is looked up from the display name itself, whereas
 					// AddAttachmentItemWithExtension uses the separate extension argument.
-					using (System.Drawing.Icon icon = GetFileIcon(fileName, System.IO.Path.GetDirectoryName(global::System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\Icons\\"))
+					using (System.Drawing.Icon icon = GetFileIcon(fileName, System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\Icons\\"))
 					{
 						toolStripLabel.Image = icon?.ToBitmap();
 					}
@@ -262,7 +262,7 @@ namespace Mail.AttachmentPresentation
 						toolStripLabel.BackColor = toolStrip.BackColor;
 					}
 					toolStripLabel.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
-					using (System.Drawing.Icon icon = GetFileIcon(extension, System.IO.Path.GetDirectoryName(global::System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\Icons\\"))
+					using (System.Drawing.Icon icon = GetFileIcon(extension, System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\Icons\\"))
 					{
 						toolStripLabel.Image = icon?.ToBitmap();
 					}
